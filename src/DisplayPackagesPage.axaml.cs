@@ -1,9 +1,5 @@
-using System.CodeDom.Compiler;
-using System.Diagnostics.CodeAnalysis;
-
 using Avalonia.Controls;
 using Avalonia.Interactivity;
-using Avalonia.Markup.Xaml;
 using Avalonia.VisualTree;
 
 using Galvolia.PackageTools.UI.ViewModels;
@@ -13,15 +9,15 @@ using FluentAvalonia.UI.Navigation;
 
 namespace Galvolia.PackageTools.UI.Views;
 
-public class DisplayPackagesPage : PackageToolPage
+public partial class DisplayPackagesPage : PackageToolPage
 {
     public DisplayPackagesPage()
     {
         InitializeComponent();
-        AddHandler(Frame.NavigatedToEvent, OnNavigatedTo, RoutingStrategies.Direct);
+        AddHandler(FAFrame.NavigatedToEvent, OnNavigatedTo, RoutingStrategies.Direct);
     }
 
-    private void OnNavigatedTo(object? sender, NavigationEventArgs e)
+    private void OnNavigatedTo(object? sender, FANavigationEventArgs e)
     {
         if (e.Parameter is MainViewModel vm)
         {
@@ -31,7 +27,7 @@ public class DisplayPackagesPage : PackageToolPage
 
     private void OnNextClick(object? sender, RoutedEventArgs e)
     {
-        Frame? frame = this.FindAncestorOfType<Frame>();
+        FAFrame? frame = this.FindAncestorOfType<FAFrame>();
         if (frame == null)
             return;
         if (frame.CanGoForward)
@@ -42,16 +38,6 @@ public class DisplayPackagesPage : PackageToolPage
         {
             object? newPage = vm.Next();
             frame.NavigateFromObject(newPage);
-        }
-    }
-
-    [GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.3.9.0")]
-    [ExcludeFromCodeCoverage]
-    public void InitializeComponent(bool loadXaml = true)
-    {
-        if (loadXaml)
-        {
-            AvaloniaXamlLoader.Load(this);
         }
     }
 }

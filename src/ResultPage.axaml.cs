@@ -15,10 +15,10 @@ public partial class ResultPage : PackageToolPage
         InitializeComponent();
         // Direct routing handles NavigatedTo only when it is raised on this page, which carries
         // the ResultViewModel.
-        AddHandler(Frame.NavigatedToEvent, OnNavigatedTo, RoutingStrategies.Direct);
+        AddHandler(FAFrame.NavigatedToEvent, OnNavigatedTo, RoutingStrategies.Direct);
     }
 
-    private void OnNavigatedTo(object? sender, NavigationEventArgs e)
+    private void OnNavigatedTo(object? sender, FANavigationEventArgs e)
     {
         if (e.Parameter is ResultViewModel viewModel)
         {
@@ -38,7 +38,7 @@ public partial class ResultPage : PackageToolPage
     private void ShowDetailsClick(object? sender, RoutedEventArgs e)
     {
         // Outside a Frame there is nowhere to navigate.
-        if(this.FindAncestorOfType<Frame>() is not { } frame)
+        if(this.FindAncestorOfType<FAFrame>() is not { } frame)
             return;
 
         // Package rows carry an ActionViewModel, while the clean section's button carries a

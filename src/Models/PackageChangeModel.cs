@@ -1,0 +1,3 @@
+namespace Galvolia.PackageTools.UI.Models;
+
+public record PackageChangeModel(string Name, string Version);
