@@ -36,8 +36,7 @@ public partial class DisplayPackagesPage : PackageToolPage
         }
         else if (DataContext is MainViewModel vm)
         {
-            object? newPage = vm.Next();
-            frame.NavigateFromObject(newPage);
+            frame.NavigateFromObject(vm.Next());
         }
     }
 }
